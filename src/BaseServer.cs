@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 using Microsoft.SqlServer.Management.Smo;
 using System.Configuration;
-using System.Data.SqlClient;
+using Microsoft.Data.SqlClient;
 using Microsoft.SqlServer.Management.Common;
 
 
