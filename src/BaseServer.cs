@@ -43,7 +43,7 @@ namespace mySPGen
             string Result = string.Empty;
             if (!string.IsNullOrEmpty(Key))
             {
-                Result = ConfigurationManager.AppSettings[Key].ToString();
+                Result = ConfigurationManager.AppSettings[Key] ?? string.Empty;
             }
             return Result;
         }
