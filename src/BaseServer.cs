@@ -31,8 +31,7 @@ namespace mySPGen
             // queried, and the caller owns its lifetime.
             SqlConnection con = new SqlConnection(ConnectionString);
             ServerConnection sCon = new ServerConnection(con);
-            Server Current = new Server(sCon);
-            return Current;
+            return new Server(sCon);
         }
 
         /// <summary>
