@@ -94,14 +94,11 @@ namespace mySPGen
         {
             List<string> output = new List<string>();
             
-            bool isPK = false;
             ColumnCollection oColl = CurrentServer.Databases[DatabaseName].Tables[TableName].Columns;
             for (var i = 0; i <=  (oColl.Count - 1); i++)
             {
 
-                isPK = oColl[i].InPrimaryKey;
-
-                if (isPK == true)
+                if (oColl[i].InPrimaryKey)
                 {
                     output.Add(oColl[i].Name);
                     output.Add((oColl[i].DataType).ToString());
